@@ -6,13 +6,14 @@ using Xunit;
 // the host of the README's start command, for all the tests of the page
 public class Host : IDisposable
 {
+	public const string Page = "http://127.0.0.1:8080/WebForm1.aspx";
 	public static readonly string Root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../.."));
 	Process start = Process.Start("bash", Path.Combine(Root, "start"));
 
 	public Host()
 	{
 		for (int i = 0; i < 60; i++)
-			try { new HttpClient().GetStringAsync("http://127.0.0.1:8080/WebForm1.aspx").Wait(); return; }
+			try { new HttpClient().GetStringAsync(Page).Wait(); return; }
 			catch (AggregateException) { Thread.Sleep(500); }
 	}
 
@@ -22,12 +23,12 @@ public class Host : IDisposable
 // the page's jobs, driven as a browser drives them
 public class WebForm1Tests : IClassFixture<Host>
 {
-	HttpClient http = new HttpClient { BaseAddress = new Uri("http://127.0.0.1:8080/") };
+	HttpClient http = new HttpClient();
 	string page;
 
 	public WebForm1Tests(Host host) { Get(); }
 
-	string Get() { return page = http.GetStringAsync("WebForm1.aspx").Result; }
+	string Get() { return page = http.GetStringAsync(Host.Page).Result; }
 
 	// posts the form back with the fields that the page wrote, but its buttons, and the given ones
 	string Post(params (string name, string value)[] given)
@@ -38,7 +39,7 @@ public class WebForm1Tests : IClassFixture<Host>
 				fields[Attribute(m.Value, "name")] = WebUtility.HtmlDecode(Attribute(m.Value, "value"));
 		foreach ((string name, string value) in given)
 			fields[name] = value;
-		return page = http.PostAsync("WebForm1.aspx", new FormUrlEncodedContent(fields)).Result.Content.ReadAsStringAsync().Result;
+		return page = http.PostAsync(Host.Page, new FormUrlEncodedContent(fields)).Result.Content.ReadAsStringAsync().Result;
 	}
 
 	static string Attribute(string tag, string name) { return Regex.Match(tag, name + "=\"([^\"]*)\"").Groups[1].Value; }
