@@ -65,6 +65,7 @@ namespace DataGridAddEditDelete
 			}
 			catch(Exception err)
 			{
+				conn.Close();
 				Label1.Text +=err.Message;
 			}
 		}
@@ -185,6 +186,7 @@ namespace DataGridAddEditDelete
 			}
 			catch(Exception err)
 			{
+				conn.Close();
 				Label1.Text +=err.Message;
 			}          
 		}
@@ -218,6 +220,7 @@ namespace DataGridAddEditDelete
 			}
 			catch(Exception err)
 			{
+				conn.Close();
 				Label1.Text +=err.Message;
 			}
 		}
