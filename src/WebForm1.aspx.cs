@@ -119,13 +119,13 @@ namespace DataGridAddEditDelete
 				string newsID=e.Item.Cells[2].Text;
 
 				// delete statment 
-				string m_delteteQuery = "DELETE FROM NewsTable WHERE NewsID=?";
+				string m_deleteQuery = "DELETE FROM NewsTable WHERE NewsID=?";
 
 				//OleDB comand object for executing delete statments 
-				System.Data.OleDb.OleDbCommand conn1=new System.Data.OleDb.OleDbCommand(m_delteteQuery, conn);
-				conn1.Parameters.Add("@NewsID", newsID);
+				System.Data.OleDb.OleDbCommand m_deleteCmd=new System.Data.OleDb.OleDbCommand(m_deleteQuery, conn);
+				m_deleteCmd.Parameters.Add("@NewsID", newsID);
 
-				conn1.ExecuteNonQuery();
+				m_deleteCmd.ExecuteNonQuery();
 				Label1.Text = "Item deleted";
 
 				conn.Close();
